@@ -164,7 +164,7 @@ namespace VariableResistorDesign
                 return intPart + ".";
 
             double decPart = Math.Abs(num - Math.Truncate(num));
-            string decimalFormat = "0.#";
+            string decimalFormat = ".#";
             for (int t = 1; t < nCharsRightOfDot; t++)     // if nCharsRightOfDot==2, then we want "0.##", so start at one
                 decimalFormat += "#";
             return intPart + decPart.ToString(decimalFormat);

@@ -38,6 +38,10 @@ namespace VariableResistorDesign
         [Theory]
         [InlineData(0.0, 4, "0.00")]
         [InlineData(1234567.0, 4, "1234567.")]      // no room for a decimal
+        [InlineData(123.456, 7, "123.456")]
+        [InlineData(3.14159, 4, "3.14")]
+        [InlineData(-0.5, 4, "-0.5")]
+        [InlineData(-1.25, 7, "-1.25")]
         public void Num2StringFixedWidthFillsWidth(double num, int nCharWidth, string expected)
         {
             Assert.Equal(expected, AlviriaFormat.Num2StringFixedWidth(num, nCharWidth));
