@@ -153,7 +153,7 @@ namespace VariableResistorDesign
                     str += "0";
                 return str;
             }
-            int numInt = (int)Math.Truncate(num);
+            long numInt = (long)Math.Truncate(num);
             string intPart = numInt.ToString("###########0.");
             if (num < 0.0 && numInt==0)        //could accidentally miss the negative if we cast to an int, so add it back in
                 intPart = "-" + intPart;
@@ -167,6 +167,8 @@ namespace VariableResistorDesign
             string decimalFormat = ".#";
             for (int t = 1; t < nCharsRightOfDot; t++)     // if nCharsRightOfDot==2, then we want "0.##", so start at one
                 decimalFormat += "#";
+            if (decPart.ToString(decimalFormat) == "1")     // the fraction rounds up to one, so carry it into the integer part
+                return Num2StringFixedWidth(Math.Truncate(num) + Math.Sign(num), nCharWidth);
             return intPart + decPart.ToString(decimalFormat);
         }
 

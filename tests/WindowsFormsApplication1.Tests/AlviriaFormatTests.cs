@@ -42,6 +42,9 @@ namespace VariableResistorDesign
         [InlineData(3.14159, 4, "3.14")]
         [InlineData(-0.5, 4, "-0.5")]
         [InlineData(-1.25, 7, "-1.25")]
+        [InlineData(5.999, 4, "6")]                 // the fraction rounds up to one and carries
+        [InlineData(-0.999, 4, "-1")]
+        [InlineData(3e9, 12, "3000000000")]         // beyond an int
         public void Num2StringFixedWidthFillsWidth(double num, int nCharWidth, string expected)
         {
             Assert.Equal(expected, AlviriaFormat.Num2StringFixedWidth(num, nCharWidth));
