@@ -167,9 +167,10 @@ namespace VariableResistorDesign
             string decimalFormat = ".#";
             for (int t = 1; t < nCharsRightOfDot; t++)     // if nCharsRightOfDot==2, then we want "0.##", so start at one
                 decimalFormat += "#";
-            if (decPart.ToString(decimalFormat) == "1")     // the fraction rounds up to one, so carry it into the integer part
-                return Num2StringFixedWidth(Math.Truncate(num) + Math.Sign(num), nCharWidth);
-            return intPart + decPart.ToString(decimalFormat);
+            string decString = decPart.ToString(decimalFormat);
+            if (decString == "1")     // the fraction rounds up to one, so carry it into the integer part
+                return Num2StringFixedWidth(numInt + Math.Sign(num), nCharWidth);
+            return intPart + decString;
         }
 
         static public string EngFormat(double x, int sigDigits, string dimension, int low, int high)
