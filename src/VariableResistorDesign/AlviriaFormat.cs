@@ -53,8 +53,7 @@ namespace VariableResistorDesign
                     if (prefixPos1 >= 0)
                     {
                         // we have a prefix, so separate it out
-                        char prefChar = expFormat[expFormat.Length - 1];
-                        prefix = prefChar.ToString();
+                        prefix = expFormat[expFormat.Length - 1].ToString();
                         num = expFormat.Substring(0, expFormat.Length - 1);
                     }
 
@@ -263,8 +262,7 @@ namespace VariableResistorDesign
                 const string prefixes = "yzafpnum kMGTPEZY";
                 prefixStr = prefixes[prefix3 + 8].ToString();
             }
-            string result = mant + prefixStr + dimension;
-            return result;
+            return mant + prefixStr + dimension;
         }
 
         static public string EngFormat(double x, int sigDigits, string dimension)
