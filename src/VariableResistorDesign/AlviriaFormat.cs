@@ -164,7 +164,7 @@ namespace VariableResistorDesign
 
             double decPart = Math.Abs(num - Math.Truncate(num));
             string decimalFormat = ".#";
-            for (int t = 1; t < nCharsRightOfDot; t++)     // if nCharsRightOfDot==2, then we want "0.##", so start at one
+            for (int t = 1; t < nCharsRightOfDot; t++)     // if nCharsRightOfDot==2, then we want ".##", so start at one
                 decimalFormat += "#";
             string decString = decPart.ToString(decimalFormat);
             if (decString == "1")     // the fraction rounds up to one, so carry it into the integer part
